@@ -113,7 +113,7 @@ namespace AcientSoldier.MainGame
             eventSlider.gameObject.SetActive(true);
             eventProcessText.text = eventManager.getProcessDescription();
             eventButtonScript.turnToUpStatus();
-            audioManager.playAudio(audioManager.PRK,false);
+            audioManager.playAudio(audioManager.PRK,true);
         }
         
         private void coroutinePostEvent(){

@@ -62,11 +62,10 @@ namespace AcientSoldier.MainGame
             RectTransform rt = GameObject.Find("UICanvas").transform.Find("objectValueDialog/valueList").GetComponent<RectTransform>();
             GridLayoutGroup grectTf = GameObject.Find("UICanvas").transform.Find("objectValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
             grectTf.cellSize = new Vector2(rt.rect.width - 2, 100);
-            // The popup shows the result of each item action; it starts hidden and is shown again
-            // by showTipsPopModal.
+            // The popup shows the result of each item action through showTipsPopModal; the list is
+            // rebuilt after the tip is shown, so the popup is left as it is here.
             generalPopModal = GameObject.Find("UICanvas").transform.Find("generalPopModal").GetComponent<GeneralPopModal>();
             generalPopModal.initScript();
-            generalPopModal.gameObject.SetActive(false);
             ClearList();
             // OBJ and OJS are parallel lists: OJS[i] is the "true"/"false" equipped state of
             // OBJ[i], so the loop assumes OJS is at least as long as OBJ.

@@ -97,9 +97,11 @@ namespace AcientSoldier.Welcom {
             Button startButton = GameObject.Find("UICanvas").transform.Find("welcomDialog/startButton").GetComponent<Button>();
             Button memoButton = GameObject.Find("UICanvas").transform.Find("welcomDialog/memoButton").GetComponent<Button>();
             Button settingButton = GameObject.Find("UICanvas").transform.Find("welcomDialog/settingButton").GetComponent<Button>();
+            Button achieveButton = GameObject.Find("UICanvas").transform.Find("welcomDialog/achieveButton").GetComponent<Button>();
             startButton.GetComponentInChildren<Text>().text = languageManager.getAString("000006");
             memoButton.GetComponentInChildren<Text>().text = languageManager.getAString("000007");
             settingButton.GetComponentInChildren<Text>().text = languageManager.getAString("000008");
+            achieveButton.GetComponentInChildren<Text>().text = languageManager.getAString("0000085");
 
             //设置对话框 文本
             Text bgmText = GameObject.Find("UICanvas").transform.Find("settingDialog/bgmText").GetComponent<Text>();

@@ -62,8 +62,6 @@ namespace AcientSoldier.welcom
 			startBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000006");
 			memoBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000007");
 			settingBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000008");
-			// The achievement label is set here but not in updateUI, so it keeps the old language
-			// after a language switch.
 			achieveBtn.GetComponentInChildren<Text>().text = languageManager.getAString("0000085");
 
 			//设置监听
