@@ -53,6 +53,7 @@ public class JobTests
         Do("click UICanvas/nightCanvas/memoButton", "click " + Memos + "1/preserveButton", "click " + Memos + "2/preserveButton");
         Restart();
         Do("click UICanvas/welcomDialog/memoButton");
+        Assert.Equal("士卒", PersistenceManager.Instance.getMemoSummary()[2]["rol"]);
         Assert.Contains(Memos + "2/descriptionText: 秦元年正月初一 / 北路军弩兵伍卒", ScreenText);
         Assert.True(Shown(Memos + "2/rightPart/loadButton") && Shown(Memos + "2/rightPart/deleteButton"));
         Assert.False(Shown(Memos + "2/rightPart/coverButton") || Shown(Memos + "0/preserveButton"));
