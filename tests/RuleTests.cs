@@ -1,6 +1,11 @@
 using AcientSoldier.Manager;
 using AcientSoldier.Utils;
+using LitJson;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 using static Game;
 
@@ -72,5 +77,15 @@ public class RuleTests
         operation.excuteEffectStringList(new List<string> { "STR+3", "HP-12", "Copper+100", "Copper-5" });
         Assert.Equal(("13", "8", "125"), (operation.getStringPropertyValue("STR"), operation.getStringPropertyValue("HP"), operation.getStringPropertyValue("Copper")));
         Assert.Equal("000214", operation.getStringPropertyValue("HRT"));
+    }
+
+    [Fact]
+    public void BothLanguagesHaveTheSameIdsAndATextForEveryIdThatTheDataNames()
+    {
+        string[] Ids(string language) => JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Language", language + ".json"))).Keys.ToArray();
+        Assert.Equal(Ids("简体中文"), Ids("English"));
+        IEnumerable<string> named = new[] { "config.json", "events.json" }
+            .SelectMany(file => Regex.Matches(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, file)), "\"(\\d{6,7})\"").Select(match => match.Groups[1].Value));
+        Assert.Empty(named.Except(Ids("English")));
     }
 }
