@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
+        public float width, height;
         public Vector2 size => new Vector2(width, height);
     }
 
@@ -174,7 +174,7 @@ namespace UnityEngine
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         float z;
 
-        public Rect rect => new Rect { x = -sizeDelta.x * pivot.x, y = -sizeDelta.y * pivot.y, width = sizeDelta.x, height = sizeDelta.y };
+        public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
 
         public override Vector3 localPosition
         {
