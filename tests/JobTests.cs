@@ -27,7 +27,7 @@ public class JobTests
     {
         NewInstall();
         Assert.Equal(new[] { "开始", "回忆录", "设置", "成就" },
-            new[] { "start", "memo", "setting", "achieve" }.Select(name => Get<Button>("UICanvas/welcomDialog/" + name + "Button").GetComponentInChildren<Text>().text));
+            new[] { "start", "memo", "setting", "achieve" }.Select(name => Label("UICanvas/welcomDialog/" + name + "Button")));
         Assert.False(Shown("UICanvas/memoDialog") || Shown("UICanvas/settingDialog") || Shown("UICanvas/achieveDialog"));
         Do("click UICanvas/welcomDialog/achieveButton");
         Assert.True(Shown("UICanvas/achieveDialog"));
@@ -75,7 +75,7 @@ public class JobTests
         Do("click UICanvas/welcomDialog/settingButton");
         Assert.Equal(0.8f, Get<Slider>("UICanvas/settingDialog/bgmSlider").value);
         Do("slide UICanvas/settingDialog/bgmSlider 0.3", "slide UICanvas/settingDialog/effectSlider 0.5", "pick UICanvas/settingDialog/languageDropDown 1");
-        Assert.Equal("Achievements", Get<Button>("UICanvas/welcomDialog/achieveButton").GetComponentInChildren<Text>().text);
+        Assert.Equal("Achievements", Label("UICanvas/welcomDialog/achieveButton"));
         Assert.Equal("Sound effects", Get<Text>("UICanvas/settingDialog/effectText").text);
         Do("click UICanvas/settingDialog/closeButton");
         Assert.True(Shown("UICanvas/welcomDialog/startButton") && Shown("UICanvas/welcomBg"));
@@ -83,7 +83,7 @@ public class JobTests
         Assert.Contains("sound: play CLK1 (loop False, volume 0.5)", Log);
 
         Restart();
-        Assert.Equal("Start", Get<Button>("UICanvas/welcomDialog/startButton").GetComponentInChildren<Text>().text);
+        Assert.Equal("Start", Label("UICanvas/welcomDialog/startButton"));
         Assert.Contains("sound: play BGM (loop True, volume 0.3)", Log);
         Do("click UICanvas/welcomDialog/settingButton");
         Assert.Equal(0.5f, Get<Slider>("UICanvas/settingDialog/effectSlider").value);

@@ -24,12 +24,12 @@ namespace AcientSoldier.Manager
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
-            PersistenceManager persistenceManager = PersistenceManager.Instance;
-            effectVolume = float.Parse(persistenceManager.configInfo["effectProportion"].ToString());
+            End.UIModel settings = new End.UIModel();
+            effectVolume = settings.getEffectSlider();
             bgmSource = gameObject.AddComponent<AudioSource>();
             bgmSource.clip = BGM;
             bgmSource.loop = true;
-            bgmSource.volume = float.Parse(persistenceManager.configInfo["bgmProportion"].ToString());
+            bgmSource.volume = settings.getBgmSlider();
             bgmSource.Play();
         }
 

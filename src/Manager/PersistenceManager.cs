@@ -77,44 +77,49 @@ namespace AcientSoldier.Manager
         /// <summary>
         /// 以下 按id查物品表（成就也在其中）
         /// </summary>
+        private JsonData getObject(string objectId)
+        {
+            return configInfo["object"][objectId];
+        }
+
         public string getObjectNameId(string objectId)
         {
-            return configInfo["object"][objectId]["name"].ToString();
+            return getObject(objectId)["name"].ToString();
         }
 
         public string getObjectDescrId(string objectId)
         {
-            return configInfo["object"][objectId]["descr"].ToString();
+            return getObject(objectId)["descr"].ToString();
         }
 
         public List<string> getObjectEffectList(string objectId)
         {
-            return getStringList(configInfo["object"][objectId]["effect"]);
+            return getStringList(getObject(objectId)["effect"]);
         }
 
         public List<string> getObjectPrice(string objectId)
         {
-            return getStringList(configInfo["object"][objectId]["price"]);
+            return getStringList(getObject(objectId)["price"]);
         }
 
         public List<string> getObjectExclude(string objectId)
         {
-            return getStringList(configInfo["object"][objectId]["exclude"]);
+            return getStringList(getObject(objectId)["exclude"]);
         }
 
         public bool getObjectWearable(string objectId)
         {
-            return bool.Parse(configInfo["object"][objectId]["wearable"].ToString());
+            return bool.Parse(getObject(objectId)["wearable"].ToString());
         }
 
         public bool getObjectSaleable(string objectId)
         {
-            return bool.Parse(configInfo["object"][objectId]["saleable"].ToString());
+            return bool.Parse(getObject(objectId)["saleable"].ToString());
         }
 
         public string getObjectType(string objectId)
         {
-            return configInfo["object"][objectId]["type"].ToString();
+            return getObject(objectId)["type"].ToString();
         }
 
         /// <summary>
