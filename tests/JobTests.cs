@@ -123,7 +123,7 @@ public class JobTests
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton", "click " + Decisions + "1");
         Assert.Equal("你连夜赶回村里，母亲把一封家书塞进你的行囊……", Get<Text>("UICanvas/eventSlider/eventProcessText").text);
-        Assert.Contains("sound: play PRK (loop True", Log);
+        Assert.Contains("sound: play PRK (loop False", Log);
         Assert.False(Get<Button>("UICanvas/eventButton").interactable);
         Do("wait 9");
         Assert.True(Shown("UICanvas/eventSlider"));

@@ -113,7 +113,7 @@ namespace AcientSoldier.MainGame
             eventSlider.gameObject.SetActive(true);
             eventProcessText.text = eventManager.getProcessDescription();
             eventButtonScript.turnToUpStatus();
-            audioManager.playAudio(audioManager.PRK,true);
+            audioManager.playAudio(audioManager.PRK,false);
         }
         
         private void coroutinePostEvent(){
