@@ -39,6 +39,7 @@ static class Game
 
     /// <summary>What the game logged: sounds, ads, and any exception in a script.</summary>
     public static string Log => log.ToString();
+    public static int Logged(string start) => Log.Split('\n').Count(line => line.StartsWith(start));
 
     public static void Do(params string[] commands)
     {

@@ -58,6 +58,7 @@ public class JobTests
         Assert.True(Shown(Memos + "2/rightPart/loadButton") && Shown(Memos + "2/rightPart/deleteButton"));
         Assert.False(Shown(Memos + "2/rightPart/coverButton") || Shown(Memos + "0/preserveButton"));
         Assert.Equal("空的回忆录", Get<Text>(Memos + "0/descriptionText").text);
+        AssertRowFitsItsCell(Memos + "2/");
 
         Do("click " + Memos + "1/rightPart/deleteButton");
         Assert.Equal("空的回忆录", Get<Text>(Memos + "1/descriptionText").text);
@@ -151,7 +152,9 @@ public class JobTests
         Assert.Equal((610f, 590f), (panel.localPosition.y, button.localPosition.y));
         Do("click UICanvas/eventButton", "wait 1");
         Assert.Equal((0f, -590f), (panel.localPosition.y, button.localPosition.y));
-        Assert.Equal(2, Log.Split('\n').Count(line => line.StartsWith("sound: play ESK")));
+        Assert.Equal(2, Logged("sound: play ESK"));
+        Do("click UICanvas/eventButton", "click UICanvas/eventButton", "wait 1");
+        Assert.Equal((0f, -590f), (panel.localPosition.y, button.localPosition.y));
     }
 
     [Fact]
@@ -174,12 +177,15 @@ public class JobTests
     {
         FirstNight();
         foreach ((string button, string dialog) in new[] { ("person", "personValueDialog"), ("object", "objectValueDialog"), ("filre", "eventRecordValueDialog") })
-        {
-            Do("click UICanvas/nightCanvas/" + button + "Button");
-            Assert.True(Shown("UICanvas/" + dialog));
-            Do("click UICanvas/" + dialog + "/closeButton");
-            Assert.False(Shown("UICanvas/" + dialog));
-        }
+            for (int time = 0; time < 2; time++)
+            {
+                Do("click UICanvas/nightCanvas/" + button + "Button");
+                Assert.True(Shown("UICanvas/" + dialog));
+                int clicks = Logged("sound: play CLK1");
+                Do("click UICanvas/" + dialog + "/closeButton");
+                Assert.False(Shown("UICanvas/" + dialog));
+                Assert.Equal(clicks + 1, Logged("sound: play CLK1"));
+            }
         Do("click UICanvas/nightCanvas/newsButton");
         Assert.True(Shown("UICanvas/newsTalkingDialog"));
         Do("click UICanvas/nightCanvas/memoButton");
@@ -269,6 +275,7 @@ public class JobTests
         FirstNight();
         Do("click UICanvas/nightCanvas/memoButton", "click " + Memos + "0/preserveButton");
         Assert.True(Shown(Memos + "0/rightPart/coverButton"));
+        AssertRowFitsItsCell(Memos + "0/");
         Do("click UICanvas/memoDialog/closeButton", "click " + Decisions + "0", "click " + Decisions + "0", "click UICanvas/nightCanvas/memoButton");
         Assert.Contains(Memos + "0/descriptionText: 秦元年正月初一 /", ScreenText);
         Do("click " + Memos + "0/rightPart/coverButton");
@@ -281,6 +288,12 @@ public class JobTests
         Do("click UICanvas/nightCanvas/memoButton", "click " + Memos + "0/rightPart/deleteButton");
         Assert.True(Shown(Memos + "0/preserveButton"));
         Assert.Equal("-1", PersistenceManager.Instance.getMemoSummary()[0]["id"]);
+    }
+
+    static void AssertRowFitsItsCell(string row)
+    {
+        float cell = Get<GridLayoutGroup>(Memos.TrimEnd('/')).cellSize.y;
+        Assert.All(new[] { "rightPart", "descriptionText" }, part => Assert.True(Get<RectTransform>(row + part).rect.height <= cell));
     }
 
     [Fact]
@@ -314,15 +327,15 @@ public class JobTests
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton");
         GeneralPopModal popup = GameObject.Find("UICanvas").transform.Find("generalPopModal").GetComponent<GeneralPopModal>();
-        bool answered = false;
-        popup.showAskingPopModal("?", yes => answered = yes);
+        int answers = 0;
+        popup.showAskingPopModal("?", yes => answers++);
         Assert.True(Shown("UICanvas/generalPopModal/ensureButton") && Shown("UICanvas/generalPopModal/cancelButton"));
         Assert.False(Shown("UICanvas/generalPopModal/otherEnsureButton"));
         Do("click UICanvas/generalPopModal/cancelButton");
-        Assert.False(answered || Shown("UICanvas/generalPopModal"));
-        popup.showAskingPopModal("?", yes => answered = yes);
+        Assert.False(answers > 0 || Shown("UICanvas/generalPopModal"));
+        popup.showAskingPopModal("?", yes => answers += yes ? 1 : 0);
         Do("click UICanvas/generalPopModal/ensureButton");
-        Assert.True(answered);
+        Assert.Equal(1, answers);
         Assert.False(Shown("UICanvas/generalPopModal"));
         popup.showTipsPopModal("!");
         Assert.Equal("!", Get<Text>("UICanvas/generalPopModal/modalText").text);

@@ -2,6 +2,7 @@ using AcientSoldier.Manager;
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -122,19 +123,19 @@ namespace AcientSoldier.End
         {
             // Volumes are stored as strings in the config and parsed back, so a value that
             // float.Parse cannot read throws here.
-            return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString());
+            return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString(), CultureInfo.InvariantCulture);
         }
         public void setBgmSlider(float newValue)
         {
-            persistenceManager.configInfo["bgmProportion"] = newValue.ToString();
+            persistenceManager.configInfo["bgmProportion"] = newValue.ToString(CultureInfo.InvariantCulture);
         }
         public float getEffectSlider()
         {
-            return float.Parse(persistenceManager.configInfo["effectProportion"].ToString());
+            return float.Parse(persistenceManager.configInfo["effectProportion"].ToString(), CultureInfo.InvariantCulture);
         }
         public void setEffectSlider(float newValue)
         {
-            persistenceManager.configInfo["effectProportion"] = newValue.ToString();
+            persistenceManager.configInfo["effectProportion"] = newValue.ToString(CultureInfo.InvariantCulture);
         }
         public void upddateConfig()
         {

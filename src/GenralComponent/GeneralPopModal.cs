@@ -39,6 +39,9 @@ namespace AcientSoldier.GenralComponent {
             cancelButton.GetComponentInChildren<Text>().text = languageManager.getAString("000015");
             otherEnsureButton.GetComponentInChildren<Text>().text = languageManager.getAString("000016");
 
+            ensureButton.onClick.RemoveAllListeners();
+            cancelButton.onClick.RemoveAllListeners();
+            otherEnsureButton.onClick.RemoveAllListeners();
             ensureButton.onClick.AddListener(()=>{onClickOkFunc();});
             cancelButton.onClick.AddListener(()=>{onClickCancelFunc();});
             otherEnsureButton.onClick.AddListener(()=>{onClickOtherFunc();});
@@ -63,8 +66,8 @@ namespace AcientSoldier.GenralComponent {
         }
 
         /// <summary>
-        /// Lets callers run the setup early, before Unity calls Start. If Unity calls Start later,
-        /// each button gets a second listener.
+        /// Lets callers run the setup early, before Unity calls Start. Each run replaces the buttons'
+        /// listeners, so a later Start still leaves each button one listener.
         /// </summary>
         public void initScript() {
             Start();

@@ -174,8 +174,9 @@ namespace AcientSoldier.MainGame
 
         void onClickPullOrPush()
         {
-            // The flag is flipped as soon as the slide starts, so a tap during a slide reverses
-            // toward the other end.
+            // The flag is flipped as soon as the slide starts, so a tap during a slide stops it and
+            // reverses toward the other end.
+            StopAllCoroutines();
             if (isDialogDown)
             {
                 dialogPushUp();

@@ -20,7 +20,7 @@ namespace AcientSoldier.MainGame
 
         /// <summary>
         /// Runs again on every show so the value record is rebuilt from current values; each call
-        /// also adds another close listener.
+        /// replaces the close listener.
         /// </summary>
         void OnEnable()
         {
@@ -38,6 +38,7 @@ namespace AcientSoldier.MainGame
             Button button = transform.Find("closeButton").GetComponent<Button>();
             valueListContent = transform.Find("valueList/Viewport/Content").GetComponent<ValueListContent>();
 
+            button.onClick.RemoveAllListeners();
             button.onClick.AddListener(() =>
             {
                 onClickClose();

@@ -100,9 +100,10 @@ namespace AcientSoldier.MainGame
             RectTransform memoContent = GameObject.Find("UICanvas").transform.Find("memoDialog/memoList").GetComponent<RectTransform>();
             RectTransform rightPartRT = item.transform.Find("rightPart").GetComponent<RectTransform>();
             RectTransform descriptionTextRT = item.transform.Find("descriptionText").GetComponent<RectTransform>();
-            // The right part is half the list width and the list height minus 20.
-            changeSize(rightPartRT, new Vector2(memoContent.rect.width / 2, memoContent.rect.height - 20));
-            changeSize(descriptionTextRT, new Vector2(memoContent.rect.width / 2, memoContent.rect.height - 40));
+            // The right part is half the list width and half the list height minus 20, so it fits
+            // the grid cell.
+            changeSize(rightPartRT, new Vector2(memoContent.rect.width / 2, memoContent.rect.height / 2 - 20));
+            changeSize(descriptionTextRT, new Vector2(memoContent.rect.width / 2, memoContent.rect.height / 2 - 40));
 
             // Scene 1 is the night camp; overwriting is offered only there.
             bool isNight = valueManager.curScene == 1;

@@ -28,6 +28,7 @@ namespace AcientSoldier.MainGame
             Button closeButton = gameObject.transform.Find("closeButton").GetComponent<Button>();
             valueListContent = gameObject.transform.Find("valueList/Viewport/Content").GetComponent<ValueListContent>();
 
+            closeButton.onClick.RemoveAllListeners();
             closeButton.onClick.AddListener(()=>{
                 onClickClose();
             });

@@ -67,13 +67,13 @@ namespace mainGame
 
 
         /// <summary>
-        /// Raises the slider by lerp every time seconds until the value passes 1. With 0.01 and 0.1
+        /// Raises the slider by lerp every time seconds until the value reaches 1. With 0.01 and 0.1
         /// that is about 100 steps, roughly ten seconds.
         /// </summary>
         IEnumerator sliderPush(float lerp, float time)
         {
             slider.value = 0;
-            while (slider.value <= 1)
+            while (slider.value < 1)
             {
                 yield return new WaitForSeconds(time);
                 slider.value += lerp;

@@ -141,7 +141,7 @@ namespace AcientSoldier.MainGame
 
         private IEnumerator sliderPush(float lerp,float time){
             eventSlider.value = 0;
-            while(eventSlider.value <= 1){
+            while(eventSlider.value < 1){
                 yield return new WaitForSeconds(time);
                 eventSlider.value += lerp;
             }

@@ -100,10 +100,10 @@ namespace AcientSoldier.Welcom {
             RectTransform memoListRect = GameObject.Find("UICanvas").transform.Find("memoDialog/memoList").GetComponent<RectTransform>();
             RectTransform itemRightRectTran = item.transform.Find("rightPart").GetComponent<RectTransform>();
             RectTransform descTextRectTran = item.transform.Find("descriptionText").GetComponent<RectTransform>();
-            // The right part and the description each take half the list width, and the full list
-            // height less 20.
-            changeSize(itemRightRectTran,new Vector2(memoListRect.rect.width/2,memoListRect.rect.height-20f));
-            changeSize(descTextRectTran,new Vector2(memoListRect.rect.width/2,memoListRect.rect.height-20f));
+            // The right part and the description each take half the list width, and half the list
+            // height less 20, so they fit the grid cell.
+            changeSize(itemRightRectTran,new Vector2(memoListRect.rect.width/2,memoListRect.rect.height/2-20f));
+            changeSize(descTextRectTran,new Vector2(memoListRect.rect.width/2,memoListRect.rect.height/2-20f));
             
             // Overwriting a save is offered only when curScene is 1. Load and delete are always
             // shown.

@@ -1,5 +1,6 @@
 using LitJson;
 using System.Collections.Generic;
+using System.Globalization;
 using AcientSoldier.Manager;
 using UnityEngine;
 
@@ -122,9 +123,8 @@ namespace AcientSoldier.Welcom
 		/// <returns></returns>
 		public float getBgmSlider()
 		{
-			// The ratio is stored as a string and parsed with the current culture, so it must read
-			// back in the format setBgmSlider wrote.
-			return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString());
+			// The ratio is stored as a string in the invariant culture, the format setBgmSlider writes.
+			return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString(), CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -133,8 +133,8 @@ namespace AcientSoldier.Welcom
 		/// <param name="newValue"></param>
 		public void setBgmSlider(float newValue)
 		{
-			// Stored as text with the current culture's format; read back by getBgmSlider.
-			persistenceManager.configInfo["bgmProportion"]= newValue.ToString();
+			// Stored as text in the invariant culture; read back by getBgmSlider.
+			persistenceManager.configInfo["bgmProportion"]= newValue.ToString(CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -143,7 +143,7 @@ namespace AcientSoldier.Welcom
 		/// <returns></returns>
 		public float getEffectSlider()
 		{
-			return float.Parse(persistenceManager.configInfo["effectProportion"].ToString());
+			return float.Parse(persistenceManager.configInfo["effectProportion"].ToString(), CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -152,7 +152,7 @@ namespace AcientSoldier.Welcom
 		/// <param name="newValue"></param>
 		public void setEffectSlider(float newValue)
 		{
-			persistenceManager.configInfo["effectProportion"]= newValue.ToString();
+			persistenceManager.configInfo["effectProportion"]= newValue.ToString(CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

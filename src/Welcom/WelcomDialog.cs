@@ -81,10 +81,12 @@ namespace AcientSoldier.welcom
 			Button startBtn = GameObject.Find("UICanvas").transform.Find("welcomDialog/startButton").GetComponent<Button>();
 			Button memoBtn = GameObject.Find("UICanvas").transform.Find("welcomDialog/memoButton").GetComponent<Button>();
 			Button settingBtn = GameObject.Find("UICanvas").transform.Find("welcomDialog/settingButton").GetComponent<Button>();
+			Button achieveBtn = GameObject.Find("UICanvas").transform.Find("welcomDialog/achieveButton").GetComponent<Button>();
 			//更新文本
 			startBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000006");
 			memoBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000007");
 			settingBtn.GetComponentInChildren<Text>().text = languageManager.getAString("000008");
+			achieveBtn.GetComponentInChildren<Text>().text = languageManager.getAString("0000085");
 		}
 
 		/// <summary>

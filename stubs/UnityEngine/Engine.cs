@@ -223,6 +223,8 @@ namespace UnityEngine
             return new Coroutine();
         }
 
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(coroutine => coroutine.owner == this);
+
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
     }
 
@@ -299,7 +301,7 @@ namespace UnityEngine
 
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
-        static readonly List<(MonoBehaviour owner, IEnumerator routine, Func<bool> ready)> coroutines = new List<(MonoBehaviour, IEnumerator, Func<bool>)>();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine, Func<bool> ready)> coroutines = new List<(MonoBehaviour, IEnumerator, Func<bool>)>();
         internal static int building;
         internal static double time;
         internal static string pendingScene;
