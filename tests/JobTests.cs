@@ -328,7 +328,7 @@ public class JobTests
         Do("click UICanvas/welcomDialog/startButton");
         GeneralPopModal popup = GameObject.Find("UICanvas").transform.Find("generalPopModal").GetComponent<GeneralPopModal>();
         int answers = 0;
-        popup.showAskingPopModal("?", yes => answers++);
+        popup.showAskingPopModal("?", yes => answers += yes ? 1 : 0);
         Assert.True(Shown("UICanvas/generalPopModal/ensureButton") && Shown("UICanvas/generalPopModal/cancelButton"));
         Assert.False(Shown("UICanvas/generalPopModal/otherEnsureButton"));
         Do("click UICanvas/generalPopModal/cancelButton");
