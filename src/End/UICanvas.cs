@@ -33,10 +33,9 @@ namespace AcientSoldier.End
         }
         private void onClickPre()
         {
-            ValueManager valueManager = ValueManager.Instance;
             // Resets the scene counter before going back to the start scene so a new run begins
             // from the first scene.
-            valueManager.curScene = 0;
+            ValueManager.Instance.curScene = 0;
             SceneManager.LoadSceneAsync("welcom");
         }
     }

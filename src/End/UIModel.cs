@@ -58,7 +58,6 @@ namespace AcientSoldier.End
         ///</summary>
         public void addMemoSummary(String id, MemoSummaryItem newItem)
         {
-            JsonData jsonItem = JsonMapper.ToJson(newItem);
             // Round-trips through JSON to edit the summaries as a typed list, then writes the
             // whole list back.
             List<MemoSummaryItem> memoSummaryList = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
@@ -73,7 +72,6 @@ namespace AcientSoldier.End
         ///</summary>
         public void coverMemoSummary(String id, MemoSummaryItem newItem)
         {
-            JsonData jsonItem = JsonMapper.ToJson(newItem);
             List<MemoSummaryItem> memoSummaryList = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
             memoSummaryList.Remove(memoSummaryList[int.Parse(id)]);
             memoSummaryList.Insert(int.Parse(id), newItem);

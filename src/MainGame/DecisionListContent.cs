@@ -62,8 +62,7 @@ namespace AcientSoldier.MainGame
             else
             {
                 // With no choices, a single button is still shown so the player can move on.
-                string decisionNameString = eventManager.getEventNoneDeciButtonDescri();
-                AddItem(decisionNameString);
+                AddItem(eventManager.getEventNoneDeciButtonDescri());
             }
         }
 

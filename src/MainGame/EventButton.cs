@@ -51,7 +51,6 @@ namespace AcientSoldier.MainGame
             uiCanvasHeight = GameObject.Find("UICanvas").GetComponent<RectTransform>().rect.height;
             RectTransform eventDialogCurTra = GameObject.Find("UICanvas").transform.Find("eventDialog").GetComponent<RectTransform>();
             RectTransform buttonCurTra = GameObject.Find("UICanvas").transform.Find("eventButton").GetComponent<RectTransform>();
-            float eventDialogCurHeight = eventDialogCurTra.rect.size.y;
             //设置对话框大小和位置
 
             setSize(eventDialogCurTra, new Vector2(uiCanvasWidth, uiCanvasHeight - buttonCurTra.rect.height));

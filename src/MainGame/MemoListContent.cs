@@ -91,7 +91,6 @@ namespace AcientSoldier.MainGame
         private void AddItem(Dictionary<string, string> memoSummary)
         {
             Image item = Instantiate(itemPrefab, transform);
-            Image rightPart = item.transform.Find("rightPart").GetComponent<Image>();
             Button loadButton = item.transform.Find("rightPart/loadButton").GetComponent<Button>();
             Button deleteButton = item.transform.Find("rightPart/deleteButton").GetComponent<Button>();
             Button coverButton = item.transform.Find("rightPart/coverButton").GetComponent<Button>();
@@ -137,7 +136,6 @@ namespace AcientSoldier.MainGame
 
             RectTransform memoContent = GameObject.Find("UICanvas").transform.Find("memoDialog/memoList").GetComponent<RectTransform>();
 
-            RectTransform curRT = item.GetComponent<RectTransform>();
             RectTransform preserveButtonRT = item.transform.Find("preserveButton").GetComponent<RectTransform>();
             RectTransform descriptionTextRT = item.transform.Find("descriptionText").GetComponent<RectTransform>();
 

@@ -130,8 +130,7 @@ namespace AcientSoldier.MainGame
         }
         private void onClickPre(){
             generalPopModal.showAskingPopModal(languageManager.getAString("000017"),(bool boflag)=>{
-                ValueManager vMgr = ValueManager.Instance;
-                vMgr.curScene = 0;
+                ValueManager.Instance.curScene = 0;
                 SceneManager.LoadSceneAsync("welcom");
             });
         }

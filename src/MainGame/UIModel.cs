@@ -55,7 +55,6 @@ namespace AcientSoldier.MainGame {
         /// <param name="id">备忘录id</param>
         /// <param name="newItem">备忘录概要</param>
         public void addMemoSummary(String id, Manager.MemoSummaryItem newItem) {
-            JsonData abc = JsonMapper.ToJson(newItem);
             // Works on a copy of the summary array made by a JSON round trip. The slot is replaced
             // in place so every other index keeps its position, and the result is written back as
             // new JsonData.
@@ -73,7 +72,6 @@ namespace AcientSoldier.MainGame {
         /// <param name="id">备忘录id</param>
         /// <param name="newItem">备忘录概要</param>
         public void coverMemoSummary(String id, Manager.MemoSummaryItem newItem) {
-            JsonData abc = JsonMapper.ToJson(newItem);
             List<Manager.MemoSummaryItem> tempList = JsonMapper.ToObject<List<Manager.MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
             tempList.Remove(tempList[int.Parse(id)]);
             tempList.Insert(int.Parse(id),newItem);

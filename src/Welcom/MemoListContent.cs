@@ -91,7 +91,6 @@ namespace AcientSoldier.Welcom {
         /// <param name="memoSummary">备忘录概要</param>
         private void AddItem(Dictionary<string,string> memoSummary) {
             Image item = Instantiate(itemPrefab, base.transform);
-            Image itemRight = item.transform.Find("rightPart").GetComponent<Image>();
             Button LoadButton = item.transform.Find("rightPart/loadButton").GetComponent<Button>();
             Button DeleteButton = item.transform.Find("rightPart/deleteButton").GetComponent<Button>();
             Button CoverButton = item.transform.Find("rightPart/coverButton").GetComponent<Button>();

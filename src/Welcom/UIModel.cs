@@ -36,7 +36,6 @@ namespace AcientSoldier.Welcom
 		/// <param name="id"></param>
 		public void addMemoSummary(string id,MemoSummaryItem newItem)
 		{
-			JsonData jsonData = JsonMapper.ToJson(newItem);
 			// The summary list is round-tripped through JSON to get typed items;
 			// configInfo["memoSummry"] must exist and be an array.
 			List<MemoSummaryItem> allSummries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
@@ -55,7 +54,6 @@ namespace AcientSoldier.Welcom
 		/// <param name="newItem"></param>
 		public void coverMemoSummary(string id, MemoSummaryItem newItem)
 		{
-			JsonData jsonData = JsonMapper.ToJson(newItem);
 			List<MemoSummaryItem> allSummries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
 			//把对应id的摘要移除
 			allSummries.Remove(allSummries[int.Parse(id)]);
