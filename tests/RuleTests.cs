@@ -15,7 +15,7 @@ public class RuleTests
     static EventManager NewGameAt(string eventId)
     {
         NewInstall();
-        ValueManager.Instance.newGameInitGmaeValue();
+        ValueManager.Instance.newGameInitGameValue();
         EventManager.Instance.initEvent();
         EventManager.Instance.curEventId = eventId;
         return EventManager.Instance;
@@ -64,7 +64,7 @@ public class RuleTests
         Assert.Equal("初阵", events.judgeAchievement());
         Assert.Equal("null", events.judgeAchievement());
         Restart();
-        ValueManager.Instance.newGameInitGmaeValue();
+        ValueManager.Instance.newGameInitGameValue();
         EventManager.Instance.curEventId = "E06";
         Assert.Equal("null", EventManager.Instance.judgeAchievement());
     }
@@ -74,7 +74,7 @@ public class RuleTests
     {
         NewGameAt("E01");
         StringToOperation operation = new StringToOperation(ValueManager.Instance);
-        operation.excuteEffectStringList(new List<string> { "STR+3", "HP-12", "Copper+100", "Copper-5" });
+        operation.executeEffectStringList(new List<string> { "STR+3", "HP-12", "Copper+100", "Copper-5" });
         Assert.Equal(("13", "8", "125"), (operation.getStringPropertyValue("STR"), operation.getStringPropertyValue("HP"), operation.getStringPropertyValue("Copper")));
         Assert.Equal("000214", operation.getStringPropertyValue("HRT"));
     }

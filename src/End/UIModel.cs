@@ -135,9 +135,9 @@ namespace AcientSoldier.End
         {
             persistenceManager.configInfo["effectProportion"] = newValue.ToString(CultureInfo.InvariantCulture);
         }
-        public void upddateConfig()
+        public void updateConfig()
         {
-            persistenceManager.upddateConfig();
+            persistenceManager.updateConfig();
         }
     }
 }

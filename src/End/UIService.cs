@@ -31,7 +31,7 @@ namespace AcientSoldier.End
         public void setBgmSlider(float newValue) {
             uiModel.setBgmSlider(newValue);
             // Every slider change is written to the config at once.
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
         public float getEffectSlider()
         {
@@ -40,7 +40,7 @@ namespace AcientSoldier.End
         public void setEffectSlider(float newValue)
         {
             uiModel.setEffectSlider(newValue);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
         ///<summary>
         ///预存档，传入第几个memo 和 该memo对象
@@ -58,7 +58,7 @@ namespace AcientSoldier.End
                 specificMemo.CurrentPersonInfo.POST,
                 specificMemo.CurrentPersonInfo.POS);
             uiModel.addMemoSummary(id, newSummaryItem);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
         public Memo loadMemo(String id)
         {
@@ -80,7 +80,7 @@ namespace AcientSoldier.End
             // the end.
             uiModel.coverMemo(id, specificMemo);
             uiModel.coverMemoSummary(id, newSummaryItem);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
         public void deleteMemo(string id)
         {
@@ -88,7 +88,7 @@ namespace AcientSoldier.End
             uiModel.deleteMemo(id);
             // Resetting the summary keeps the slot listed as empty after its save is gone.
             uiModel.deleteMemoSummary(id);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
     }
 }

@@ -46,7 +46,7 @@ namespace AcientSoldier.MainGame
         public void setEvent()
         {
             eventTitleText.text = eventManager.getEventTitle();
-            eventDescriptionText.text = eventManager.getEventDeciDescription();
+            eventDescriptionText.text = eventManager.getEventDescription();
             decisionListContent.showDecisions();
         }
 

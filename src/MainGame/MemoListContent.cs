@@ -185,7 +185,7 @@ namespace AcientSoldier.MainGame
             int index = lists.IndexOf(obj);
             // Values are loaded before the events are initialised; the game is then marked as not
             // new and reloaded in scene 1.
-            valueManager.loadGameSetGmaeValue(uiService.loadMemo(index.ToString()));
+            valueManager.loadGameSetGameValue(uiService.loadMemo(index.ToString()));
             eventManager.initEvent();
             valueManager.isNewGame = false;
             valueManager.curScene = 1;

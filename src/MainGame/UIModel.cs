@@ -139,7 +139,7 @@ namespace AcientSoldier.MainGame {
         /// 设置bgm音量
         /// </summary>
         public void setBgmSlider(float newValue) {
-            // Changes only the data held in memory. UIService saves it with upddateConfig.
+            // Changes only the data held in memory. UIService saves it with updateConfig.
             persistenceManager.configInfo["bgmProportion"] = newValue.ToString();
             Debug.Log(persistenceManager.configInfo["bgmProportion"].ToString());
         }
@@ -161,8 +161,8 @@ namespace AcientSoldier.MainGame {
         /// <summary>
         /// 设置设置
         /// </summary>
-        public void upddateConfig() {
-            persistenceManager.upddateConfig();
+        public void updateConfig() {
+            persistenceManager.updateConfig();
         }
 
         /// <summary>

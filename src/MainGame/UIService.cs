@@ -52,7 +52,7 @@ namespace AcientSoldier.MainGame {
         /// </summary>
         public void setBgmSlider(float newValue) {
             uiModel.setBgmSlider(newValue);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
         /// <summary>
         /// 获取设置界面音量滑块数值
@@ -66,7 +66,7 @@ namespace AcientSoldier.MainGame {
         /// </summary>
         public void setEffectSlider(float newValue) {
             uiModel.setEffectSlider(newValue);
-            uiModel.upddateConfig();
+            uiModel.updateConfig();
         }
 
         /// <summary>
@@ -76,14 +76,14 @@ namespace AcientSoldier.MainGame {
         /// <param name="specificMemo">备忘录</param>
         public void preserveMemo(String id, Manager.Memo specificMemo) {
             // The full memo is saved before its summary. Both changes reach storage only through
-            // the upddateConfig call.
+            // the updateConfig call.
             uiModel.saveMemo(id, specificMemo);
 
             //为备忘录概要添加数据
             Manager.DateInGame newDate = new Manager.DateInGame(specificMemo.CurrentApplicationInfo.DAT.countryName,specificMemo.CurrentApplicationInfo.DAT.yearName,specificMemo.CurrentApplicationInfo.DAT.monthName,specificMemo.CurrentApplicationInfo.DAT.dayName);
             Manager.MemoSummaryItem newItem = new Manager.MemoSummaryItem(newDate,id,specificMemo.CurrentPersonInfo.ROL,specificMemo.CurrentPersonInfo.PAM,specificMemo.CurrentPersonInfo.POST,specificMemo.CurrentPersonInfo.POS);
             this.uiModel.addMemoSummary(id,newItem);
-            this.uiModel.upddateConfig();
+            this.uiModel.updateConfig();
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace AcientSoldier.MainGame {
             // The memo is overwritten first, then its summary, and the config is saved last.
             uiModel.coverMemo(id,specificMemo);
             this.uiModel.coverMemoSummary(id,newItem);
-            this.uiModel.upddateConfig();
+            this.uiModel.updateConfig();
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace AcientSoldier.MainGame {
             // config.
             uiModel.deleteMemo(id);
             this.uiModel.deleteMemoSummary(id);
-            this.uiModel.upddateConfig();
+            this.uiModel.updateConfig();
         }
 
         /// <summary>

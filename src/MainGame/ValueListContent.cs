@@ -222,7 +222,7 @@ namespace AcientSoldier.MainGame
                 }
                 //装备自身的效果
                 List<string> effectString = uiService.getObjectEffectList(objId);
-                stringToOperation.excuteEffectStringList(effectString);
+                stringToOperation.executeEffectStringList(effectString);
                 // Marked equipped only after its effects run, so a later dismount reverses exactly
                 // what was applied here.
                 valueManager.curMemo.CurrentPersonInfo.OJS[index] = "true";
@@ -231,7 +231,7 @@ namespace AcientSoldier.MainGame
             else if (objType == "medicine")
             {
                 List<string> effectString = uiService.getObjectEffectList(objId);
-                stringToOperation.excuteEffectStringList(effectString);
+                stringToOperation.executeEffectStringList(effectString);
                 // Using medicine removes it from OBJ, OJS and objIdList at the same index to keep
                 // the three lists aligned.
                 valueManager.curMemo.CurrentPersonInfo.OBJ.RemoveAt(index);
@@ -259,7 +259,7 @@ namespace AcientSoldier.MainGame
                     effectString[i] = effectString[i].Replace('-', '+');
                 }
             }
-            stringToOperation.excuteEffectStringList(effectString);
+            stringToOperation.executeEffectStringList(effectString);
             // Only the state flag changes; the item stays in the inventory.
             valueManager.curMemo.CurrentPersonInfo.OJS[index] = "false";
         }
@@ -278,7 +278,7 @@ namespace AcientSoldier.MainGame
         private void onClickSealFunc(string objId, int index)
         {
             List<string> effectString = uiService.getObjectPrice(objId);
-            stringToOperation.excuteEffectStringList(effectString);
+            stringToOperation.executeEffectStringList(effectString);
             valueManager.curMemo.CurrentPersonInfo.OBJ.RemoveAt(index);
             valueManager.curMemo.CurrentPersonInfo.OJS.RemoveAt(index);
             objIdList.RemoveAt(index);

@@ -61,7 +61,7 @@ namespace AcientSoldier.Manager
             return getText(curEvent["title"]);
         }
 
-        public string getEventDeciDescription()
+        public string getEventDescription()
         {
             return getText(curEvent["description"]);
         }
@@ -135,7 +135,7 @@ namespace AcientSoldier.Manager
         /// </summary>
         public void executeEffect()
         {
-            new StringToOperation(ValueManager.Instance).excuteEffectStringList(PersistenceManager.getStringList(curEvent["effect"]));
+            new StringToOperation(ValueManager.Instance).executeEffectStringList(PersistenceManager.getStringList(curEvent["effect"]));
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace AcientSoldier.Manager
                 if (achievements[i]["event"].ToString() == curEventId && achievements[i]["trigger"].ToString() == "false")
                 {
                     achievements[i]["trigger"] = "true";
-                    persistenceManager.upddateConfig();
+                    persistenceManager.updateConfig();
                     return getText(persistenceManager.getObjectNameId(achievements[i]["id"].ToString()));
                 }
             }
@@ -184,7 +184,7 @@ namespace AcientSoldier.Manager
         /// </summary>
         public string getAdReward()
         {
-            new StringToOperation(ValueManager.Instance).excuteEffectStringList(new List<string> { "Silver+" + adRewardSilver });
+            new StringToOperation(ValueManager.Instance).executeEffectStringList(new List<string> { "Silver+" + adRewardSilver });
             return adRewardSilver + LanguageManager.Instance.getAString("000039");
         }
     }

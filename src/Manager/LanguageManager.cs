@@ -79,7 +79,7 @@ namespace AcientSoldier.Manager
         public void setLanguage(int index)
         {
             configInfo["language"] = index;
-            PersistenceManager.Instance.upddateConfig();
+            PersistenceManager.Instance.updateConfig();
             loadLanguage();
         }
     }

@@ -36,7 +36,7 @@ namespace AcientSoldier.Manager
         /// <summary>
         /// 把配置写回文件
         /// </summary>
-        public void upddateConfig()
+        public void updateConfig()
         {
             File.WriteAllText(configPath, configInfo.ToJson());
         }

@@ -24,7 +24,7 @@ namespace AcientSoldier.Manager
         /// <summary>
         /// 新游戏：从配置中的初始回忆录复制一份
         /// </summary>
-        public void newGameInitGmaeValue()
+        public void newGameInitGameValue()
         {
             curMemo = JsonMapper.ToObject<Memo>(PersistenceManager.Instance.configInfo["startMemo"].ToJson());
         }
@@ -32,7 +32,7 @@ namespace AcientSoldier.Manager
         /// <summary>
         /// 读档：使用读出的回忆录
         /// </summary>
-        public void loadGameSetGmaeValue(Memo specificMemo)
+        public void loadGameSetGameValue(Memo specificMemo)
         {
             curMemo = specificMemo;
         }

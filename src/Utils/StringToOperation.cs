@@ -32,7 +32,7 @@ namespace AcientSoldier.Utils
         /// <summary>
         /// 逐条执行效果，如"Copper+50"给铜钱加50，"HP-3"给体力减3
         /// </summary>
-        public void excuteEffectStringList(List<string> effectStringList)
+        public void executeEffectStringList(List<string> effectStringList)
         {
             Memo.PersonInfo person = valueManager.curMemo.CurrentPersonInfo;
             foreach (string effect in effectStringList)

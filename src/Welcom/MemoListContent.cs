@@ -178,7 +178,7 @@ namespace AcientSoldier.Welcom {
             // The memo is applied to the game values before the scene flags are set and the main
             // scene starts loading.
             int id = lists.IndexOf(obj);
-            valueManager.loadGameSetGmaeValue(uiService.loadMemo(id.ToString()));
+            valueManager.loadGameSetGameValue(uiService.loadMemo(id.ToString()));
             eventManager.initEvent();
             valueManager.isNewGame = false;
             valueManager.curScene = 1;

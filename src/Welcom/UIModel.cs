@@ -8,7 +8,7 @@ namespace AcientSoldier.Welcom
 {
 	/// <summary>
 	/// Reads and edits the memoir summaries, volume settings and achievements held in the
-	/// persistence manager's configInfo. Nothing reaches disk until upddateConfig is called.
+	/// persistence manager's configInfo. Nothing reaches disk until updateConfig is called.
 	/// </summary>
 	public class UIModel
 	{
@@ -156,9 +156,9 @@ namespace AcientSoldier.Welcom
 		/// <summary>
 		/// 更新可能改过的配置文件
 		/// </summary>
-		public void upddateConfig()
+		public void updateConfig()
 		{
-			persistenceManager.upddateConfig();
+			persistenceManager.updateConfig();
 		}
 
 		/// <summary>

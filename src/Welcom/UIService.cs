@@ -45,7 +45,7 @@ namespace AcientSoldier.Welcom
 			// Every slider change writes the config at once, so dragging a slider writes once per
 			// value change.
 			uiModel.setBgmSlider(newValue);
-			uiModel.upddateConfig();
+			uiModel.updateConfig();
 		}
 
 		/// <summary>
@@ -64,7 +64,7 @@ namespace AcientSoldier.Welcom
 		public void setEffectSlider(float newValue)
 		{
 			uiModel.setEffectSlider(newValue);
-			uiModel.upddateConfig();
+			uiModel.updateConfig();
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace AcientSoldier.Welcom
 			DateInGame dat = new DateInGame(specificMemo.CurrentApplicationInfo.DAT.countryName,specificMemo.CurrentApplicationInfo.DAT.yearName,specificMemo.CurrentApplicationInfo.DAT.monthName,specificMemo.CurrentApplicationInfo.DAT.dayName);
 			MemoSummaryItem newItem = new MemoSummaryItem(dat,id,specificMemo.CurrentPersonInfo.ROL,specificMemo.CurrentPersonInfo.PAM,specificMemo.CurrentPersonInfo.POST,specificMemo.CurrentPersonInfo.POS);
 			uiModel.addMemoSummary(id,newItem);
-			uiModel.upddateConfig();
+			uiModel.updateConfig();
 		}
 
 		/// <summary>
@@ -106,7 +106,7 @@ namespace AcientSoldier.Welcom
 			// The summary is built before the memo is overwritten, from the memo passed in.
 			uiModel.coverMemo(id, specificMemo);
 			uiModel.coverMemoSummary(id,newItem);
-			uiModel.upddateConfig();
+			uiModel.updateConfig();
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace AcientSoldier.Welcom
 			// The memoir is deleted before its summary slot is blanked; the config is written
 			// last, after both.
 			uiModel.deleteMemoSummary(id);
-			uiModel.upddateConfig();
+			uiModel.updateConfig();
 		}
 
 		/// <summary>

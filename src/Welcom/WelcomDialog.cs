@@ -95,11 +95,11 @@ namespace AcientSoldier.welcom
 		private void onClickStart()
 		{
 			ValueManager valueManager = ValueManager.Instance;
-			// These values must be set before newGameInitGmaeValue and initEvent, which run on the
+			// These values must be set before newGameInitGameValue and initEvent, which run on the
 			// same ValueManager before the scene loads.
 			valueManager.isNewGame = true;
 			valueManager.curScene = 1;
-			valueManager.newGameInitGmaeValue();
+			valueManager.newGameInitGameValue();
 			eventManager.initEvent();
 			// Loads by scene name; "mainGame" must be in the build settings.
 			SceneManager.LoadSceneAsync("mainGame");
