@@ -25,10 +25,10 @@ namespace AcientSoldier.End
         {
             Text authorText = GameObject.Find("UICanvas").transform.Find("authorText").GetComponent<Text>();
             authorText.text = languageManager.getAString("000049");
-            Button nextButton = GameObject.Find("UICanvas").transform.Find("restartButton").GetComponent<Button>();
+            Button restartButton = GameObject.Find("UICanvas").transform.Find("restartButton").GetComponent<Button>();
             // The sound plays after the scene load has started; the load is asynchronous, so the
             // click is still handled.
-            nextButton.onClick.AddListener(delegate { onClickPre(); audioManager.playAudio(audioManager.CLK1, false); });
+            restartButton.onClick.AddListener(delegate { onClickPre(); audioManager.playAudio(audioManager.CLK1, false); });
 
         }
         private void onClickPre()

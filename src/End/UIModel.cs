@@ -46,7 +46,7 @@ namespace AcientSoldier.End
                     languageManager.getAString(persistenceManager.configInfo["monthName"][int.Parse(persistenceManager.configInfo["memoSummry"][i]["date"]["monthName"].ToString())].ToString()) +
                     languageManager.getAString(persistenceManager.configInfo["dayName"][int.Parse(persistenceManager.configInfo["memoSummry"][i]["date"]["dayName"].ToString())].ToString()));
                 itemData.Add("rol", languageManager.getAString(persistenceManager.configInfo["memoSummry"][i]["rol"].ToString()));
-                itemData.Add("armyPostPostion", languageManager.getAString(persistenceManager.configInfo["memoSummry"][i]["army"].ToString()) + 
+                itemData.Add("armyPostPosition", languageManager.getAString(persistenceManager.configInfo["memoSummry"][i]["army"].ToString()) + 
                     languageManager.getAString(persistenceManager.configInfo["memoSummry"][i]["post"].ToString()) +
                     languageManager.getAString(persistenceManager.configInfo["memoSummry"][i]["position"].ToString()));
                 summaryData[i] = itemData;

@@ -66,10 +66,10 @@ namespace AcientSoldier.MainGame
             }
         }
 
-        private void AddItem(string decisionDesci)
+        private void AddItem(string decisionName)
         {
             Button item = Instantiate(itemPrefab, transform);
-            item.GetComponentInChildren<Text>().text = decisionDesci;
+            item.GetComponentInChildren<Text>().text = decisionName;
             item.onClick.AddListener(() => { onClickTurnToNextEvent(item); });
             lists.Add(item);
         }

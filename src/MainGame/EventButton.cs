@@ -14,7 +14,7 @@ namespace AcientSoldier.MainGame
 
         LanguageManager languageManager;
         AudioManager audioManager;
-        float ScreenWithd = 0f;
+        float ScreenWidth = 0f;
         float ScreenHeight = 0f;
         float uiCanvasWidth;
         float uiCanvasHeight;
@@ -45,7 +45,7 @@ namespace AcientSoldier.MainGame
             button.onClick.AddListener(() => { onClickPullOrPush(); });
 
 
-            ScreenWithd = Screen.width;
+            ScreenWidth = Screen.width;
             ScreenHeight = Screen.height;
             uiCanvasWidth = GameObject.Find("UICanvas").GetComponent<RectTransform>().rect.width;
             uiCanvasHeight = GameObject.Find("UICanvas").GetComponent<RectTransform>().rect.height;
@@ -91,35 +91,35 @@ namespace AcientSoldier.MainGame
         /// one step is removed.
         /// </summary>
         IEnumerator dialogMoveDown(
-            RectTransform buttonCurRT,
+            RectTransform movingRT,
             float endY,
              float lerp,
              float time
             )
         {
-            while (buttonCurRT.localPosition.y > endY)
+            while (movingRT.localPosition.y > endY)
             {
                 yield return new WaitForSeconds(time);
-                buttonCurRT.localPosition = new Vector3(buttonCurRT.localPosition.x, buttonCurRT.localPosition.y - lerp, buttonCurRT.localPosition.z);
+                movingRT.localPosition = new Vector3(movingRT.localPosition.x, movingRT.localPosition.y - lerp, movingRT.localPosition.z);
             }
-            buttonCurRT.localPosition = new Vector3(buttonCurRT.localPosition.x, endY, buttonCurRT.localPosition.z);
+            movingRT.localPosition = new Vector3(movingRT.localPosition.x, endY, movingRT.localPosition.z);
         }
 
         /// <summary>
         /// Mirror of the downward slide: steps up, then snaps to the target.
         /// </summary>
         IEnumerator dialogMoveUp(
-            RectTransform buttonCurRT,
+            RectTransform movingRT,
             float endY,
              float lerp,
              float time)
         {
-            while (buttonCurRT.localPosition.y < endY)
+            while (movingRT.localPosition.y < endY)
             {
                 yield return new WaitForSeconds(time);
-                buttonCurRT.localPosition = new Vector3(buttonCurRT.localPosition.x, buttonCurRT.localPosition.y + lerp, buttonCurRT.localPosition.z);
+                movingRT.localPosition = new Vector3(movingRT.localPosition.x, movingRT.localPosition.y + lerp, movingRT.localPosition.z);
             }
-            buttonCurRT.localPosition = new Vector3(buttonCurRT.localPosition.x, endY, buttonCurRT.localPosition.z);
+            movingRT.localPosition = new Vector3(movingRT.localPosition.x, endY, movingRT.localPosition.z);
         }
         /// <summary>
         /// Resizes about the pivot: the size change is split between the two offsets by pivot

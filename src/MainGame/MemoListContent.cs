@@ -106,7 +106,7 @@ namespace AcientSoldier.MainGame
 
             // Scene 1 is the night camp; overwriting is offered only there.
             bool isNight = valueManager.curScene == 1;
-            descriptionText.text = memoSummary["date"] + "\n" + memoSummary["armyPostPostion"];
+            descriptionText.text = memoSummary["date"] + "\n" + memoSummary["armyPostPosition"];
             coverButton.GetComponentInChildren<Text>().text = languageManager.getAString("000003");
             loadButton.GetComponentInChildren<Text>().text = languageManager.getAString("000001");
             deleteButton.GetComponentInChildren<Text>().text = languageManager.getAString("000002");

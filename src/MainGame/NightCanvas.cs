@@ -41,9 +41,9 @@ namespace AcientSoldier.MainGame
            Button personButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/personButton").GetComponent<Button>();
            Button objectButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/objectButton").GetComponent<Button>();
            Button newsButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/newsButton").GetComponent<Button>();
-           Button filreButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/filreButton").GetComponent<Button>();
+           Button fireButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/filreButton").GetComponent<Button>();
            Button memoButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/memoButton").GetComponent<Button>();
-           Button preScenceButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/preSceneButton").GetComponent<Button>();
+           Button preSceneButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/preSceneButton").GetComponent<Button>();
            Button advButton = GameObject.Find("UICanvas").transform.Find("nightCanvas/adverTreasureButton").GetComponent<Button>();
            
            memoDialog = GameObject.Find("UICanvas").transform.Find("memoDialog").GetComponent<Image>();
@@ -78,7 +78,7 @@ namespace AcientSoldier.MainGame
                 onClickNews();
                 audioManager.playAudio(audioManager.CLK1,false);
             });
-            filreButton.onClick.AddListener(()=>{
+            fireButton.onClick.AddListener(()=>{
                 onClickFire();
                 audioManager.playAudio(audioManager.CLK1,false);
             });
@@ -86,7 +86,7 @@ namespace AcientSoldier.MainGame
                 onClickMemo();
                 audioManager.playAudio(audioManager.CLK1,false);
             });
-            preScenceButton.onClick.AddListener(()=>{
+            preSceneButton.onClick.AddListener(()=>{
                 onClickPre();
                 audioManager.playAudio(audioManager.CLK1,false);
             });

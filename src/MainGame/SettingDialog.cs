@@ -52,7 +52,7 @@ namespace AcientSoldier.MainGame
                 onChangeEffectSlider(newValue);
             });
             languageDropDown.onValueChanged.AddListener((int newValue)=>{
-                onChangeLanguageUDropdown(newValue);
+                onChangeLanguageDropdown(newValue);
             });
             closeButton.onClick.AddListener(()=>{
                 onClickClose();
@@ -86,7 +86,7 @@ namespace AcientSoldier.MainGame
             uiService.setEffectSlider(newValue);
             audioManager.setSFXVolume(newValue);
         }
-        private void onChangeLanguageUDropdown(int value){
+        private void onChangeLanguageDropdown(int value){
             languageManager.setLanguage(value);
             changeLanguageUpdateUI();
         }

@@ -12,8 +12,8 @@ namespace AcientSoldier.MainGame
         private ValueManager valueManager = null;
 
         private Text talkingText = null;
-        private int talkingPharagraph = 4;
-        private int curPharagraph = 0;
+        private int talkingParagraphCount = 4;
+        private int curParagraph = 0;
 
         private List<string> talkingList = null;
 
@@ -53,7 +53,7 @@ namespace AcientSoldier.MainGame
                                 languageManager.getAString("000036") + " "+ languageManager.getAString(valueManager.curMemo.CurrentApplicationInfo.NAT);
 
             talkingList = new List<string>();
-            curPharagraph = 0;
+            curParagraph = 0;
             if(valueManager.curMemo.CurrentApplicationInfo.ISM == "true"){
               talkingList.Add(content_1);
               talkingList.Add(content_2);
@@ -67,18 +67,18 @@ namespace AcientSoldier.MainGame
               talkingList.Add(content_6);   
             }
 
-            talkingText.text = talkingList[curPharagraph];
-            curPharagraph++;
+            talkingText.text = talkingList[curParagraph];
+            curParagraph++;
         }
 
         private void onClickNextParag(){
-            if(curPharagraph == talkingPharagraph){
+            if(curParagraph == talkingParagraphCount){
                 Image newsTalkingDialog = GameObject.Find("UICanvas").transform.Find("newsTalkingDialog").GetComponent<Image>();
                 newsTalkingDialog.gameObject.SetActive(false);
             }
             else{
-                talkingText.text = talkingList[curPharagraph];
-                curPharagraph++;
+                talkingText.text = talkingList[curParagraph];
+                curParagraph++;
             }
         }
     }

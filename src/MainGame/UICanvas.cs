@@ -97,9 +97,9 @@ namespace AcientSoldier.MainGame
         }
 
         private void judgeAchievement(){
-            string aNameId = eventManager.judgeAchievement();
-            if(aNameId != "null"){
-                generalPopModal.showTipsPopModal(languageManager.getAString("000056")+aNameId+languageManager.getAString("0000555"));
+            string achievementName = eventManager.judgeAchievement();
+            if(achievementName != "null"){
+                generalPopModal.showTipsPopModal(languageManager.getAString("000056")+achievementName+languageManager.getAString("0000555"));
             }
         }
 
@@ -124,10 +124,10 @@ namespace AcientSoldier.MainGame
             audioManager.stopAudio(audioManager.PRK);
         }
         private void executeProcessOneTime(){
-            StartCoroutine(syncCoroutin(0.01f,0.1f));
+            StartCoroutine(syncCoroutine(0.01f,0.1f));
         }
 
-        private IEnumerator syncCoroutin(float lerp,float time){
+        private IEnumerator syncCoroutine(float lerp,float time){
             coroutinePreEvent();
 
                     yield return new WaitForSeconds(0.5f);

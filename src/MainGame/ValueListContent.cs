@@ -43,10 +43,10 @@ namespace AcientSoldier.MainGame
         public void initAndShowPersonValue()
         {
             RectTransform rt = GameObject.Find("UICanvas").transform.Find("personValueDialog").GetComponent<RectTransform>();
-            GridLayoutGroup grectTf = GameObject.Find("UICanvas").transform.Find("personValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
+            GridLayoutGroup content = GameObject.Find("UICanvas").transform.Find("personValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
             // Row width follows the dialog width, so rows fit whatever size the canvas gives the
             // dialog.
-            grectTf.cellSize = new Vector2(rt.rect.width, 30);
+            content.cellSize = new Vector2(rt.rect.width, 30);
 
             // Destroys the rows of whatever list was shown before, since all three listings share
             // this content object.
@@ -60,8 +60,8 @@ namespace AcientSoldier.MainGame
         public void initAndShowObjectValue()
         {
             RectTransform rt = GameObject.Find("UICanvas").transform.Find("objectValueDialog/valueList").GetComponent<RectTransform>();
-            GridLayoutGroup grectTf = GameObject.Find("UICanvas").transform.Find("objectValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
-            grectTf.cellSize = new Vector2(rt.rect.width - 2, 100);
+            GridLayoutGroup content = GameObject.Find("UICanvas").transform.Find("objectValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
+            content.cellSize = new Vector2(rt.rect.width - 2, 100);
             // The popup shows the result of each item action through showTipsPopModal; the list is
             // rebuilt after the tip is shown, so the popup is left as it is here.
             generalPopModal = GameObject.Find("UICanvas").transform.Find("generalPopModal").GetComponent<GeneralPopModal>();
@@ -69,26 +69,26 @@ namespace AcientSoldier.MainGame
             ClearList();
             // OBJ and OJS are parallel lists: OJS[i] is the "true"/"false" equipped state of
             // OBJ[i], so the loop assumes OJS is at least as long as OBJ.
-            List<string> objStrs = valueManager.curMemo.CurrentPersonInfo.OBJ;
-            List<string> jsa = valueManager.curMemo.CurrentPersonInfo.OJS;
+            List<string> objIds = valueManager.curMemo.CurrentPersonInfo.OBJ;
+            List<string> objStates = valueManager.curMemo.CurrentPersonInfo.OJS;
             // The position i is passed to each row and used later to edit both lists, so the list
             // must be rebuilt after any removal shifts the indices.
-            for (int i = 0; i < objStrs.Count; i++)
+            for (int i = 0; i < objIds.Count; i++)
             {
-                addObjectValueItem(objStrs[i], jsa[i], i);
+                addObjectValueItem(objIds[i], objStates[i], i);
             }
         }
         public void initAndShowEventRecordValue()
         {
             RectTransform rt = GameObject.Find("UICanvas").transform.Find("eventRecordValueDialog").GetComponent<RectTransform>();
-            GridLayoutGroup grectTf = GameObject.Find("UICanvas").transform.Find("eventRecordValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
-            grectTf.cellSize = new Vector2(rt.rect.width - 2, 50);
+            GridLayoutGroup content = GameObject.Find("UICanvas").transform.Find("eventRecordValueDialog/valueList/Viewport/Content").GetComponent<GridLayoutGroup>();
+            content.cellSize = new Vector2(rt.rect.width - 2, 50);
 
             ClearList();
-            List<string> ejs = valueManager.curMemo.CurrentApplicationInfo.EVR;
-            for (int i = 0; i < ejs.Count; i++)
+            List<string> eventRecords = valueManager.curMemo.CurrentApplicationInfo.EVR;
+            for (int i = 0; i < eventRecords.Count; i++)
             {
-                addEventRecordItem(ejs[i]);
+                addEventRecordItem(eventRecords[i]);
             }
         }
         private void addPersonValueItem(KeyValuePair<string, string> perValueName)
@@ -128,7 +128,7 @@ namespace AcientSoldier.MainGame
             Text valueText = item.transform.Find("descriptionText").GetComponent<Text>();
             Button mountButton = item.transform.Find("coverButton").GetComponent<Button>();
             Button dismountButton = item.transform.Find("loadButton").GetComponent<Button>();
-            Button sealButton = item.transform.Find("deleteButton").GetComponent<Button>();
+            Button sellButton = item.transform.Find("deleteButton").GetComponent<Button>();
 
 
 
@@ -148,12 +148,12 @@ namespace AcientSoldier.MainGame
                 mountButton.GetComponentInChildren<Text>().text = languageManager.getAString("000041");
             }
             dismountButton.GetComponentInChildren<Text>().text = languageManager.getAString("000042");
-            sealButton.GetComponentInChildren<Text>().text = languageManager.getAString("000043");
+            sellButton.GetComponentInChildren<Text>().text = languageManager.getAString("000043");
             // Each listener captures objId and index as they are now; they stay valid only until
             // the list is rebuilt.
             mountButton.onClick.AddListener(delegate { onClickMountFunc(objId, index); });
             dismountButton.onClick.AddListener(delegate { onClickDismountFunc(objId, index); });
-            sealButton.onClick.AddListener(delegate { onClickSealFunc(objId, index); });
+            sellButton.onClick.AddListener(delegate { onClickSellFunc(objId, index); });
             //按钮根据赋用状态进行显示
             if (bool.Parse(objStatus))//是否赋用
             {
@@ -169,7 +169,7 @@ namespace AcientSoldier.MainGame
                 }
                 // An item in use cannot be sold, so the sell button is hidden regardless of
                 // saleability.
-                sealButton.gameObject.SetActive(false);
+                sellButton.gameObject.SetActive(false);
             }
             else
             {
@@ -186,11 +186,11 @@ namespace AcientSoldier.MainGame
                 }
                 if (uiService.getObjectSaleable(objId))//是否可出售
                 {
-                    sealButton.gameObject.SetActive(true);
+                    sellButton.gameObject.SetActive(true);
                 }
                 else
                 {
-                    sealButton.gameObject.SetActive(false);
+                    sellButton.gameObject.SetActive(false);
                 }
             }
             lists.Add(item);
@@ -275,7 +275,7 @@ namespace AcientSoldier.MainGame
         /// Selling applies the item's price strings as effects, then removes it from all three
         /// parallel lists at the same index.
         /// </summary>
-        private void onClickSealFunc(string objId, int index)
+        private void onClickSellFunc(string objId, int index)
         {
             List<string> effectString = uiService.getObjectPrice(objId);
             stringToOperation.executeEffectStringList(effectString);

@@ -46,18 +46,18 @@ namespace AcientSoldier.Welcom {
         /// </summary>
         private void showMemos() {
             ClearList();
-            List<Dictionary<string,string>> memoSummarys = uiService.getMemoSummary();
-            Debug.Log("showMemos1    "+memoSummarys.Count);
-            for (int i = 0; i < memoSummarys.Count; i++)
+            List<Dictionary<string,string>> memoSummaries = uiService.getMemoSummary();
+            Debug.Log("showMemos1    "+memoSummaries.Count);
+            for (int i = 0; i < memoSummaries.Count; i++)
             {
-                Debug.Log("showMemos2    "+memoSummarys[i]["id"]);
+                Debug.Log("showMemos2    "+memoSummaries[i]["id"]);
                 // A summary whose id is "-1" marks an unused slot and gets the empty-slot prefab
                 // instead of the saved-game one.
-                if(memoSummarys[i]["id"] == "-1") {
+                if(memoSummaries[i]["id"] == "-1") {
                     AddEmptyItem();
                 }
                 else {
-                    AddItem(memoSummarys[i]);
+                    AddItem(memoSummaries[i]);
                 }
             }
         }
@@ -106,8 +106,8 @@ namespace AcientSoldier.Welcom {
             
             // Overwriting a save is offered only when curScene is 1. Load and delete are always
             // shown.
-            bool flag = valueManager.curScene==1;
-            descText.text = memoSummary["date"]+"\n"+memoSummary["armyPostPostion"];
+            bool isNight = valueManager.curScene==1;
+            descText.text = memoSummary["date"]+"\n"+memoSummary["armyPostPosition"];
             CoverButton.GetComponentInChildren<Text>().text = languageManager.getAString("000003");
             LoadButton.GetComponentInChildren<Text>().text = languageManager.getAString("000001");
             DeleteButton.GetComponentInChildren<Text>().text = languageManager.getAString("000002");
@@ -118,7 +118,7 @@ namespace AcientSoldier.Welcom {
             LoadButton.onClick.AddListener(()=>{onClickLoadFunc(item);});
             DeleteButton.onClick.AddListener(()=>{onClickDeleteFunc(item);});            
 
-            if(flag) {CoverButton.gameObject.SetActive(true);}
+            if(isNight) {CoverButton.gameObject.SetActive(true);}
             else {CoverButton.gameObject.SetActive(false);}
 
             // The order of adding decides the slot id used by the handlers below.
@@ -134,14 +134,14 @@ namespace AcientSoldier.Welcom {
             Text descText = item.transform.Find("descriptionText").GetComponent<Text>();
 
             // Saving into an empty slot is possible only when curScene is 1.
-            bool flag = valueManager.curScene==1;
+            bool isNight = valueManager.curScene==1;
 
             descText.text = languageManager.getAString("000005");
             SaveButton.GetComponentInChildren<Text>().text = languageManager.getAString("000004");
 
             SaveButton.onClick.AddListener(()=>{onClickPreserveFunc(item);});
 
-            if(flag) {SaveButton.gameObject.SetActive(true);}
+            if(isNight) {SaveButton.gameObject.SetActive(true);}
             else {SaveButton.gameObject.SetActive(false);}
 
             lists.Add(item);

@@ -49,7 +49,7 @@ namespace AcientSoldier.Welcom {
 
             bgmSlider.onValueChanged.AddListener((float newValue)=>{onChangeBgmSlider(newValue);});
             effectSlider.onValueChanged.AddListener((float newValue)=>{onChangeEffectSlider(newValue);});
-            languageDropDown.onValueChanged.AddListener((int newValue)=>{onChangeLanguageUDropdown(newValue);});
+            languageDropDown.onValueChanged.AddListener((int newValue)=>{onChangeLanguageDropdown(newValue);});
             closeButton.onClick.AddListener(()=>{onClickClose();});
         }
 
@@ -70,7 +70,7 @@ namespace AcientSoldier.Welcom {
         /// After switching language, visible labels are set again by hand. Texts that are not
         /// listed in changeLanguageUpdateUI keep the old language.
         /// </summary>
-        private void onChangeLanguageUDropdown(int value) {
+        private void onChangeLanguageDropdown(int value) {
             languageManager.setLanguage(value);
             changeLanguageUpdateUI();
         }

@@ -38,13 +38,13 @@ namespace AcientSoldier.Welcom
 		{
 			// The summary list is round-tripped through JSON to get typed items;
 			// configInfo["memoSummry"] must exist and be an array.
-			List<MemoSummaryItem> allSummries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
+			List<MemoSummaryItem> allSummaries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
 			//把对应id的摘要移除
-			allSummries.Remove(allSummries[int.Parse(id)]);
+			allSummaries.Remove(allSummaries[int.Parse(id)]);
 			//把新回忆录的摘要插入到对应id的位置
-			allSummries.Insert(int.Parse(id), newItem);
+			allSummaries.Insert(int.Parse(id), newItem);
 			// The edited list replaces the whole "memoSummry" entry; the change is only in memory.
-			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummries));
+			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummaries));
 		}
 
 		/// <summary>
@@ -54,12 +54,12 @@ namespace AcientSoldier.Welcom
 		/// <param name="newItem"></param>
 		public void coverMemoSummary(string id, MemoSummaryItem newItem)
 		{
-			List<MemoSummaryItem> allSummries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
+			List<MemoSummaryItem> allSummaries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
 			//把对应id的摘要移除
-			allSummries.Remove(allSummries[int.Parse(id)]);
+			allSummaries.Remove(allSummaries[int.Parse(id)]);
 			//把新回忆录的摘要插入到对应id的位置
-			allSummries.Insert(int.Parse(id), newItem);
-			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummries));
+			allSummaries.Insert(int.Parse(id), newItem);
+			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummaries));
 		}
 
 		/// <summary>
@@ -68,13 +68,13 @@ namespace AcientSoldier.Welcom
 		/// <param name="id"></param>
 		public void deleteMemoSummary(string id)
 		{
-			List<MemoSummaryItem> allSummries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
+			List<MemoSummaryItem> allSummaries = JsonMapper.ToObject<List<MemoSummaryItem>>(persistenceManager.configInfo["memoSummry"].ToJson());
 			//把对应位置上的摘要移除
-			allSummries.Remove(allSummries[int.Parse(id)]);
+			allSummaries.Remove(allSummaries[int.Parse(id)]);
 			//在这个id的位置上插入一个空对象
-			allSummries.Insert(int.Parse(id), new MemoSummaryItem());
+			allSummaries.Insert(int.Parse(id), new MemoSummaryItem());
 			//转换成JsonData并更新json
-			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummries));
+			persistenceManager.configInfo["memoSummry"] = JsonMapper.ToObject(JsonMapper.ToJson(allSummaries));
 			Debug.Log(persistenceManager.configInfo["memoSummry"].ToJson());
 		}
 
