@@ -8,13 +8,13 @@ using UnityEngine.UI;
 using Xunit;
 using static Game;
 
-/// <summary>One test a job of shared/JOBS.md, run through the scenes that the console player builds.</summary>
-public class JobTests
+/// <summary>One test for each thing that the game does, run through the scenes that the console player builds.</summary>
+public class SceneTests
 {
     const string Memos = "UICanvas/memoDialog/memoList/Viewport/Content/";
 
     [Fact]
-    public void J1_TitleLoadsTheWelcomeScene()
+    public void TitleLoadsTheWelcomeScene()
     {
         NewInstall();
         Assert.True(Shown("UICanvas/welcomDialog"));
@@ -23,7 +23,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_WelcomePanelHasFourLabelledButtonsAndHidesTheOthers()
+    public void WelcomePanelHasFourLabelledButtonsAndHidesTheOthers()
     {
         NewInstall();
         Assert.Equal(new[] { "开始", "回忆录", "设置", "成就" },
@@ -35,7 +35,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_StartBeginsANewGameAtTheFirstEvent()
+    public void StartBeginsANewGameAtTheFirstEvent()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton");
@@ -47,7 +47,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_WelcomeMemoirsListLoadAndDeleteSavesThatOutliveARestart()
+    public void WelcomeMemoirsListLoadAndDeleteSavesThatOutliveARestart()
     {
         FirstNight();
         Do("click UICanvas/nightCanvas/memoButton", "click " + Memos + "1/preserveButton", "click " + Memos + "2/preserveButton");
@@ -70,7 +70,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_SettingsStoreVolumesAndLanguageForTheNextStart()
+    public void SettingsStoreVolumesAndLanguageForTheNextStart()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/settingButton");
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_AchievementsShowTheHiddenTextUntilUnlocked()
+    public void AchievementsShowTheHiddenTextUntilUnlocked()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/achieveButton");
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_EventPanelShowsTheEventAndTheDayOrNight()
+    public void EventPanelShowsTheEventAndTheDayOrNight()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton");
@@ -119,7 +119,7 @@ public class JobTests
     static string Label(string path) => Shown(path) ? Get<Button>(path).GetComponentInChildren<Text>().text : null;
 
     [Fact]
-    public void J8_AChoiceWithAProcessFillsTheSliderThenShowsTheNextEvent()
+    public void AChoiceWithAProcessFillsTheSliderThenShowsTheNextEvent()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton", "click " + Decisions + "1");
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_EventButtonPushesThePanelUpAndPullsItDown()
+    public void EventButtonPushesThePanelUpAndPullsItDown()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton");
@@ -158,7 +158,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_AnEventThatEarnsAnAchievementShowsItsTipAndUnlocksIt()
+    public void AnEventThatEarnsAnAchievementShowsItsTipAndUnlocksIt()
     {
         FirstNight();
         Do("click " + Decisions + "0", "click " + Decisions + "0", "click " + Decisions + "0");
@@ -173,7 +173,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_NightCampButtonsOpenTheirDialogsAndAskBeforeLeaving()
+    public void NightCampButtonsOpenTheirDialogsAndAskBeforeLeaving()
     {
         FirstNight();
         foreach ((string button, string dialog) in new[] { ("person", "personValueDialog"), ("object", "objectValueDialog"), ("filre", "eventRecordValueDialog") })
@@ -206,7 +206,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_PersonValuesShowTextsNumbersAndMoney()
+    public void PersonValuesShowTextsNumbersAndMoney()
     {
         FirstNight();
         Do("click UICanvas/nightCanvas/personButton");
@@ -219,7 +219,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_InventoryEquipsTakesOffUsesAndSells()
+    public void InventoryEquipsTakesOffUsesAndSells()
     {
         const string Rows = "UICanvas/objectValueDialog/valueList/Viewport/Content/";
         FirstNight();
@@ -244,7 +244,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_NewsTellsFourParagraphsThatDependOnTheMarch()
+    public void NewsTellsFourParagraphsThatDependOnTheMarch()
     {
         FirstNight();
         string[] Paragraphs()
@@ -260,7 +260,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_CampfireRecordsListOneRowPerEvent()
+    public void CampfireRecordsListOneRowPerEvent()
     {
         FirstNight();
         Do("click " + Decisions + "0", "click " + Decisions + "1", "click UICanvas/nightCanvas/filreButton");
@@ -270,7 +270,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_NightMemoirsSaveOverwriteLoadAndDelete()
+    public void NightMemoirsSaveOverwriteLoadAndDelete()
     {
         FirstNight();
         Do("click UICanvas/nightCanvas/memoButton", "click " + Memos + "0/preserveButton");
@@ -297,7 +297,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_AdTreasureGivesItsRewardOnceWatched()
+    public void AdTreasureGivesItsRewardOnceWatched()
     {
         FirstNight();
         Do("click UICanvas/nightCanvas/adverTreasureButton", "click UICanvas/generalPopModal/ensureButton");
@@ -310,7 +310,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_TheEndShowsTheAuthorAndRestartsAtTheWelcomeScreen()
+    public void TheEndShowsTheAuthorAndRestartsAtTheWelcomeScreen()
     {
         FirstNight();
         Do("click " + Decisions + "0", "click " + Decisions + "0", "click " + Decisions + "0", "click " + Decisions + "0", "click " + Decisions + "0");
@@ -322,7 +322,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_PopupsAskTellAndScale()
+    public void PopupsAskTellAndScale()
     {
         NewInstall();
         Do("click UICanvas/welcomDialog/startButton");
