@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 
 namespace AcientSoldier.MainGame {
@@ -130,9 +131,8 @@ namespace AcientSoldier.MainGame {
         /// 获取设置界面音量滑块数值
         /// </summary>
         public float getBgmSlider() {
-            // The volume is stored as a string and parsed with the current culture, as is the
-            // value written by the setter.
-            return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString());
+            // The volume is stored as a string in the invariant culture, as the setter writes it.
+            return float.Parse(persistenceManager.configInfo["bgmProportion"].ToString(), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -140,21 +140,21 @@ namespace AcientSoldier.MainGame {
         /// </summary>
         public void setBgmSlider(float newValue) {
             // Changes only the data held in memory. UIService saves it with updateConfig.
-            persistenceManager.configInfo["bgmProportion"] = newValue.ToString();
+            persistenceManager.configInfo["bgmProportion"] = newValue.ToString(CultureInfo.InvariantCulture);
             Debug.Log(persistenceManager.configInfo["bgmProportion"].ToString());
         }
         /// <summary>
         /// 获取设置界面音量滑块数值
         /// </summary>
         public float getEffectSlider() {
-            return float.Parse(persistenceManager.configInfo["effectProportion"].ToString());
+            return float.Parse(persistenceManager.configInfo["effectProportion"].ToString(), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// 设置effect音量
         /// </summary>
         public void setEffectSlider(float newValue) {
-            persistenceManager.configInfo["effectProportion"] = newValue.ToString();
+            persistenceManager.configInfo["effectProportion"] = newValue.ToString(CultureInfo.InvariantCulture);
             Debug.Log(persistenceManager.configInfo["effectProportion"].ToString());
         }
 
